@@ -423,43 +423,50 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public class PrintingManager
         {
             private readonly Chart m_Chart;
-            private readonly PrintDocument m_Document = new PrintDocument();
 
             internal PrintingManager(Chart chart)
             {
                 m_Chart = chart;
-                m_Document.PrintPage += delegate (object sender, PrintPageEventArgs e)
+            }
+
+            // A new document each time: Mono's preview leaves its own print controller on the document.
+            private PrintDocument Document()
+            {
+                PrintDocument document = new PrintDocument();
+                document.PrintPage += delegate (object sender, PrintPageEventArgs e)
                 {
                     Rectangle margins = e.MarginBounds;
                     float scale = Math.Min(margins.Width / (float)Math.Max(m_Chart.Width, 1), margins.Height / (float)Math.Max(m_Chart.Height, 1));
                     Rectangle page = new Rectangle(margins.X, margins.Y, (int)(m_Chart.Width * scale), (int)(m_Chart.Height * scale));
                     m_Chart.Draw(e.Graphics, page, new List<KeyValuePair<RectangleF, int>>());
                 };
+                return document;
             }
 
             public void PrintPreview()
             {
                 using (PrintPreviewDialog dialog = new PrintPreviewDialog())
                 {
-                    dialog.Document = m_Document;
+                    dialog.Document = Document();
                     dialog.ShowDialog();
                 }
             }
 
             public void Print(bool showPrintDialog)
             {
+                PrintDocument document = Document();
                 if (showPrintDialog)
                 {
                     using (PrintDialog dialog = new PrintDialog())
                     {
-                        dialog.Document = m_Document;
+                        dialog.Document = document;
                         if (dialog.ShowDialog() != DialogResult.OK)
                         {
                             return;
                         }
                     }
                 }
-                m_Document.Print();
+                document.Print();
             }
         }
     }
