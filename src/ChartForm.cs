@@ -46,10 +46,8 @@ namespace GVChartControl
 				m_3DComboBox.Items[0]		= strlistString[0];
 				m_3DComboBox.Items[1]		= strlistString[1];
 				m_TypeComboBox.Items[0]		= strlistString[2];
-				// The control string lists the types as column, line, pie, but the combo holds
-				// Column, Pie, Line, hence entries 4 and 3 are swapped here.
-				m_TypeComboBox.Items[1]		= strlistString[4];
-				m_TypeComboBox.Items[2]		= strlistString[3];
+				m_TypeComboBox.Items[1]		= strlistString[3];
+				m_TypeComboBox.Items[2]		= strlistString[4];
 				m_SaveImageButton.Text		= strlistString[5];
 				m_CopyButton.Text			= strlistString[6];
 				m_PreviewButton.Text		= strlistString[7];
@@ -622,8 +620,8 @@ namespace GVChartControl
 					}
 					else if(m_3DComboBox.SelectedIndex == 0)
 					{
-						m_Chart.ChartAreas[iNumber].Area3DStyle.PointDepth = 30;
-						m_Chart.ChartAreas[iNumber].Area3DStyle.PointGapDepth = 30;
+						m_Chart.ChartAreas[0].Area3DStyle.PointDepth = 30;
+						m_Chart.ChartAreas[0].Area3DStyle.PointGapDepth = 30;
 					}
 					break;
 
@@ -639,8 +637,8 @@ namespace GVChartControl
 					}
 					if (m_3DComboBox.SelectedIndex == 0)
 					{
-						m_Chart.ChartAreas[iNumber].Area3DStyle.PointDepth = 10;
-						m_Chart.ChartAreas[iNumber].Area3DStyle.PointGapDepth = 10;
+						m_Chart.ChartAreas[0].Area3DStyle.PointDepth = 10;
+						m_Chart.ChartAreas[0].Area3DStyle.PointGapDepth = 10;
 					}
 					break;
 
@@ -649,8 +647,8 @@ namespace GVChartControl
 					m_Chart.Series[iNumber].MarkerStyle = MarkerStyle.None;
 					if (m_3DComboBox.SelectedIndex == 0)
 					{
-						m_Chart.ChartAreas[iNumber].Area3DStyle.PointDepth = 50;
-						m_Chart.ChartAreas[iNumber].Area3DStyle.PointGapDepth = 50;
+						m_Chart.ChartAreas[0].Area3DStyle.PointDepth = 50;
+						m_Chart.ChartAreas[0].Area3DStyle.PointGapDepth = 50;
 					}
 					break;
 			}
@@ -1354,8 +1352,8 @@ namespace GVChartControl
 			this.m_TypeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.m_TypeComboBox.Items.AddRange(new object[] {
             "Column",
-            "Pie",
-            "Line"});
+            "Line",
+            "Pie"});
 			this.m_TypeComboBox.Name = "m_TypeComboBox";
 			this.m_TypeComboBox.Size = new System.Drawing.Size(100, 24);
 			this.m_TypeComboBox.SelectedIndexChanged += new System.EventHandler(this.m_TypeComboBox_SelectedIndexChanged);
