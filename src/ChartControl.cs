@@ -133,6 +133,9 @@ namespace GVChartControl
                     chart.FormBorderStyle = FormBorderStyle.None;
                     chart.TopLevel = false;
                     chart.ControlBox = false;
+                    // Set before the handle exists: changing it later recreates the window
+                    // (as ChartForm_Load would), which undoes SetParent.
+                    chart.ShowInTaskbar = false;
                 }
                 else
                 {
