@@ -69,6 +69,11 @@ static class Program
 
             chart.ShowChartWnd(child, true);
             chart.ShowChartWnd(owned, true);
+            host.FormClosed += delegate
+            {
+                chart.RemoveChartWnd(child);
+                chart.RemoveChartWnd(owned);
+            };
         };
         Application.Run(host);
     }
