@@ -194,11 +194,12 @@ namespace GVChartControl
 			}
 
 			int iwidth = 0;
+			int iSelected = m_TypeComboBox.SelectedIndex;
 			Graphics graphics = this.CreateGraphics();
 			for (int i = 0; i < m_TypeComboBox.Items.Count; i++)
 			{
-				// Selecting each item to measure it fires the type handler every time and leaves
-				// the last type selected; ChartForm_Shown restores m_iDefaultType.
+				// Selecting each item to measure it fires the type handler every time; the type
+				// selected before is restored below, as Load runs again when the window is recreated.
 				m_TypeComboBox.SelectedIndex = i;
 				SizeF sizeF = graphics.MeasureString(m_TypeComboBox.Text, m_TypeComboBox.Font);
 				if (iwidth < (int)sizeF.Width)
@@ -206,6 +207,7 @@ namespace GVChartControl
 					iwidth = (int)sizeF.Width;
 				}
 			}
+			m_TypeComboBox.SelectedIndex = iSelected;
 			// 30 pixels are added to the widest caption; the combo only ever grows.
 			if (iwidth + 30 > m_TypeComboBox.Width)
 			{

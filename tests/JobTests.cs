@@ -70,6 +70,7 @@ namespace GVChartControl.Tests
             Assert.True(control.g_ChartList[(IntPtr)child].Visible);
 
             Show(control, top);
+            Assert.Equal(SeriesChartType.Column, form.m_Chart.Series[0].ChartType);
             control.ShowChartWnd(top, false);
             Assert.False(form.Visible);
             // Xvfb has no window manager to maximise a window: the flag is what a maximised hide leaves.
