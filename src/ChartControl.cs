@@ -123,6 +123,10 @@ namespace GVChartControl
                 chart.RightToLeftLayout = true;
             }
 
+            // Set before the handle exists, as ChartForm_Load would set it: changing it there
+            // recreates the window, which undoes SetParent and, under Mono, leaves the old one shown.
+            chart.ShowInTaskbar = false;
+
             if (bChildStyle)
             {
                 chart.m_bChildStyle = true;
@@ -133,9 +137,6 @@ namespace GVChartControl
                     chart.FormBorderStyle = FormBorderStyle.None;
                     chart.TopLevel = false;
                     chart.ControlBox = false;
-                    // Set before the handle exists: changing it later recreates the window
-                    // (as ChartForm_Load would), which undoes SetParent.
-                    chart.ShowInTaskbar = false;
                 }
                 else
                 {
