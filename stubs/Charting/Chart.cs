@@ -19,9 +19,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private static readonly Color[] s_Pastel = { Color.SkyBlue, Color.LimeGreen, Color.MediumOrchid, Color.LightCoral, Color.SteelBlue, Color.YellowGreen, Color.Turquoise, Color.HotPink, Color.Khaki };
         private static readonly Color[] s_Bright = { Color.Green, Color.Blue, Color.Purple, Color.Lime, Color.Fuchsia, Color.Teal, Color.Yellow, Color.Gray, Color.Aqua };
 
-        private readonly ToolTip m_ToolTip = new ToolTip();
         private readonly Timer m_RedrawTimer = new Timer();
         private string m_strTip = "";
+        private Point m_TipLocation;
         private GraphPane m_DrawnPane;
         private readonly List<KeyValuePair<RectangleF, int>> m_LegendRows = new List<KeyValuePair<RectangleF, int>>();
 
@@ -58,7 +58,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (disposing)
             {
                 m_RedrawTimer.Dispose();
-                m_ToolTip.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -66,6 +65,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
         protected override void OnPaint(PaintEventArgs e)
         {
             m_DrawnPane = Draw(e.Graphics, ClientRectangle, m_LegendRows);
+            if (m_strTip != "")
+            {
+                // The tooltip is drawn by the chart itself: Mono's ToolTip needs a top-level form.
+                SizeF size = e.Graphics.MeasureString(m_strTip, Font);
+                RectangleF box = new RectangleF(Math.Min(m_TipLocation.X, Width - size.Width - 8), Math.Min(m_TipLocation.Y + 20, Height - size.Height - 8), size.Width + 6, size.Height + 4);
+                e.Graphics.FillRectangle(SystemBrushes.Info, box);
+                e.Graphics.DrawRectangle(Pens.Black, box.X, box.Y, box.Width, box.Height);
+                e.Graphics.DrawString(m_strTip, Font, SystemBrushes.InfoText, box.X + 3, box.Y + 2);
+            }
             base.OnPaint(e);
         }
 
@@ -80,7 +88,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (strTip != m_strTip)
             {
                 m_strTip = strTip;
-                m_ToolTip.SetToolTip(this, strTip);
+                m_TipLocation = e.Location;
+                Invalidate();
             }
             base.OnMouseMove(e);
         }
