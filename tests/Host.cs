@@ -168,7 +168,6 @@ namespace GVChartControl.Tests
         /// <summary>Runs open, which shows a modal dialog, and hands that dialog's form to answer once it is up.</summary>
         public static void Modal(Action open, Action<Form> answer)
         {
-            int before = Application.OpenForms.Count;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += delegate
             {
