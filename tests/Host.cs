@@ -155,6 +155,7 @@ namespace GVChartControl.Tests
         /// <summary>What the clipboard offers other X clients, asked as xclip asks while this thread pumps.</summary>
         public static string ClipboardTargets()
         {
+            Application.DoEvents(); // sends the X server what this thread still holds, such as a new clipboard owner
             Process xclip = Process.Start(new ProcessStartInfo("xclip", "-selection clipboard -t TARGETS -o") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             Task<string> output = xclip.StandardOutput.ReadToEndAsync();
             while (!xclip.HasExited)
