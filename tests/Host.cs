@@ -70,9 +70,9 @@ namespace GVChartControl.Tests
             Pump();
         }
 
-        public static ChartForm Open(ChartControl control, out long wnd, int series = 1, GV_CHART_TYPE type = GV_CHART_TYPE.GV_CHART_TYPE_COLUMN, long mask = All, bool toolbar = true, bool set3D = true)
+        public static ChartForm Open(ChartControl control, out long wnd, int series = 1, GV_CHART_TYPE type = GV_CHART_TYPE.GV_CHART_TYPE_COLUMN, long mask = All, bool toolbar = true)
         {
-            wnd = (long)control.SetParentWnd(0, series, false, toolbar, set3D, (long)type, mask);
+            wnd = (long)control.SetParentWnd(0, series, false, toolbar, true, (long)type, mask);
             return control.g_ChartList[(IntPtr)wnd];
         }
 
@@ -118,7 +118,7 @@ namespace GVChartControl.Tests
         }
 
         /// <summary>Where the drawn chart shows point i of series 0.</summary>
-        public static Point PointOf(Chart chart, int i, ChartElementType type = ChartElementType.DataPoint)
+        public static Point PointOf(Chart chart, int i)
         {
             chart.Refresh();
             for (int y = 0; y < chart.Height; y += 4)
@@ -126,7 +126,7 @@ namespace GVChartControl.Tests
                 for (int x = 0; x < chart.Width; x += 4)
                 {
                     HitTestResult result = chart.HitTest(x, y);
-                    if (result.ChartElementType == type && result.PointIndex == i && result.Series == chart.Series[0])
+                    if (result.ChartElementType == ChartElementType.DataPoint && result.PointIndex == i && result.Series == chart.Series[0])
                     {
                         return new Point(x, y);
                     }
