@@ -61,8 +61,8 @@ namespace GVChartControl
 				m_IgrEmpty.Text				= strlistString[17];
 
 				m_Chart.Legends[0].CellColumns[3].HeaderText = m_PercentageItem.Text;
-				// Must run before the toolbar-less branch below removes legend columns, because it
-				// writes the headers of columns 1 and 2.
+				// Runs before the toolbar-less branch below, which removes legend columns 2 and 3
+				// and clears the header of column 1.
 				SetAxisLabelTitle(strlistString[14],strlistString[15]);
 			}
 
@@ -418,7 +418,11 @@ namespace GVChartControl
 			{
 				m_CountItem.Text = strY;
 				m_Chart.ChartAreas[0].AxisY.Title = strY;
-				m_Chart.Legends[0].CellColumns[2].HeaderText = strY;
+				// Without a toolbar the legend has no count column.
+				if (m_Chart.Legends[0].CellColumns.Count > 2)
+				{
+					m_Chart.Legends[0].CellColumns[2].HeaderText = strY;
+				}
 			}
 
 			if (strX != "" || strY != "")

@@ -160,6 +160,13 @@ namespace GVChartControl.Tests
             Assert.Equal(new[] { "Color", "Name" }, form.m_Chart.Legends[0].CellColumns.Select(c => c.Name));
             Assert.Equal("", form.m_Chart.Legends[0].CellColumns[1].HeaderText);
             Assert.False(Field<ToolStripMenuItem>(form, "m_IgrEmpty").Checked);
+
+            control.SetChartIntData(wnd, "A", 5);
+            control.SetAxisLabelTitle(wnd, "Colour", "Votes");
+            Assert.Equal("Colour", form.m_Chart.ChartAreas[0].AxisX.Title);
+            Assert.Equal("Votes", form.m_Chart.ChartAreas[0].AxisY.Title);
+            Assert.Equal("Colour", form.m_Chart.Legends[0].CellColumns[1].HeaderText);
+            Assert.Equal("Colour: A\nVotes: 5\nPercentage: #PERCENT{P0}", form.m_Chart.Series[0].Points[0].ToolTip);
         }
 
         [Fact]
