@@ -20,7 +20,7 @@ static class Program
     [STAThread]
     static void Main()
     {
-        Form host = new Form { Text = "Example host", ClientSize = new Size(820, 600) };
+        Form host = new Form { Text = "Example host", ClientSize = new Size(924, 660) };
         _Chart chart = new ChartControl();
         chart.InitChart("3D,2D,Column,Line,Pie,Save image,Copy,Preview,Print,Up one level,View,Title,Label,Legend,Region,Sales,Percentage,Ignore empty data", false);
         host.Load += delegate
