@@ -51,12 +51,11 @@ static class Program
                 chart.SetChartFloatDataEx(owned, 1, value * 1.25);
             }
 
-            // _Chart passes the out-value pointers as 32-bit integers: they go in memory below 2 GB.
             int events = eventfd(0, 0);
-            IntPtr memory = mmap((IntPtr)0x10000000, (UIntPtr)4096, 3, 0x22, -1, IntPtr.Zero);
+            IntPtr memory = mmap(IntPtr.Zero, (UIntPtr)4096, 3, 0x22, -1, IntPtr.Zero);
             foreach (long wnd in new[] { child, owned })
             {
-                chart.SetEventHandle(wnd, events, (long)memory, (int)memory + 8, (int)memory + 12);
+                chart.SetEventHandle(wnd, events, (long)memory, (long)memory + 8, (long)memory + 12);
             }
             new Thread(delegate ()
             {

@@ -86,10 +86,10 @@ namespace GVChartControl
         /// handles are ignored silently.
         /// </summary>
         public unsafe void SetEventHandle(Int64 iWnd,
-                                          Int32 pCallbackEvent,
+                                          Int64 pCallbackEvent,
                                           Int64 pEventWnd,
-                                          Int32 pEventIndex,
-                                          Int32 pClickIndex)
+                                          Int64 pEventIndex,
+                                          Int64 pClickIndex)
         {
             // The handle arrives as a 64-bit integer through COM and is used as the dictionary
             // key, so it must equal the value SetParentWnd returned.

@@ -46,15 +46,14 @@ namespace GVChartControl
         [DispId(12)]
         void InitChart(string strControlName, bool bRTL);
         /// <summary>
-        /// Pointers travel as integers; the 32-bit fields limit the callback and index pointers to
-        /// 32-bit addresses, while the event window pointer is 64-bit.
+        /// Pointers travel as 64-bit integers, so a 64-bit host's addresses pass whole.
         /// </summary>
         [DispId(13)]
         unsafe void SetEventHandle(Int64 iWnd,
-                                   Int32 pCallbackEvent,
+                                   Int64 pCallbackEvent,
                                    Int64 pEventWnd,
-                                   Int32 pEventIndex,
-                                   Int32 pClickIndex);
+                                   Int64 pEventIndex,
+                                   Int64 pClickIndex);
 
         [DispId(14)]
         void SetSeriesName(Int64 iWnd, Int32 wSeriesIndex, string strSeriesName);

@@ -1,6 +1,6 @@
-// What the tests need of a host: an eventfd that SetEvent wakes, memory below 2 GB for the
-// out-values that SetEventHandle takes as 32-bit pointers, a message pump, the X tree, and mouse
-// input and modal dialogs driven as a person would.
+// What the tests need of a host: an eventfd that SetEvent wakes, memory for the out-values that
+// SetEventHandle takes as pointers, a message pump, the X tree, and mouse input and modal dialogs
+// driven as a person would.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -35,7 +35,6 @@ namespace GVChartControl.Tests
         public const long All = (long)GV_CHART_CONTENT.GV_CHART_CONTENT_ALL;
         static IntPtr s_Memory;
         static int s_Events;
-        static int s_Watches;
         static readonly IntPtr s_Display = XOpenDisplay(IntPtr.Zero);
 
         static readonly List<ChartControl> s_Controls = new List<ChartControl>();
@@ -94,9 +93,8 @@ namespace GVChartControl.Tests
         public static void Watch(ChartControl control, long wnd)
         {
             s_Events = eventfd(0, 0x800);
-            s_Memory = mmap((IntPtr)(0x20000000 + 0x10000 * ++s_Watches), (UIntPtr)4096, 3, 0x22, -1, IntPtr.Zero);
-            Assert.InRange((long)s_Memory, 1, int.MaxValue);
-            control.SetEventHandle(wnd, s_Events, (long)s_Memory, (int)s_Memory + 8, (int)s_Memory + 12);
+            s_Memory = mmap(IntPtr.Zero, (UIntPtr)4096, 3, 0x22, -1, IntPtr.Zero);
+            control.SetEventHandle(wnd, s_Events, (long)s_Memory, (long)s_Memory + 8, (long)s_Memory + 12);
         }
 
         /// <summary>The eventfd's count since the last call, then the handle, event code and click index written.</summary>
