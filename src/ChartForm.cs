@@ -499,17 +499,17 @@ namespace GVChartControl
 				|| result.ChartElementType == ChartElementType.LegendItem
 				|| result.ChartElementType == ChartElementType.DataPointLabel)
 			{
-				if (m_DataIndexList != null && m_DataIndexList.Count > result.PointIndex)
-				{
-					*m_pClickIndex = m_DataIndexList[result.PointIndex];
-				}
-				else
-				{
-					*m_pClickIndex = result.PointIndex;
-				}
-
 				if (m_hCallbackEvent != IntPtr.Zero)
 				{
+					if (m_DataIndexList != null && m_DataIndexList.Count > result.PointIndex)
+					{
+						*m_pClickIndex = m_DataIndexList[result.PointIndex];
+					}
+					else
+					{
+						*m_pClickIndex = result.PointIndex;
+					}
+
 					if (e.Button == MouseButtons.Left)
 					{
 						// A left click signals only on a positive value, matching the hand cursor

@@ -174,8 +174,9 @@ namespace GVChartControl.Tests
             control.SetChartIntData(wnd, "A", 3);
             control.SetChartIntData(wnd, "B", 5);
             control.EnableUpNextBtn(wnd, true, true);
-            Watch(control, wnd);
             Show(control, wnd);
+            Mouse(form.m_Chart, "OnMouseDown", MouseButtons.Right, PointOf(form.m_Chart, 0));
+            Watch(control, wnd);
 
             Mouse(form.m_Chart, "OnMouseDown", MouseButtons.Left, PointOf(form.m_Chart, 1));
             Assert.Equal(new long[] { 1, wnd, 1, 1 }, Event());
