@@ -228,7 +228,7 @@ namespace GVChartControl
 		public void SetTitle(String strTitle)
 		{
 			m_Chart.Titles[0].Text = strTitle;
-			// The Title menu item is usable only while there is title text.
+			// The Title menu item, and with it the title, is usable only while there is title text.
 			if (strTitle != "")
 			{
 				m_TitleItem.Enabled = true;
@@ -237,6 +237,7 @@ namespace GVChartControl
 			{
 				m_TitleItem.Enabled = false;
 			}
+			UpdateContent(false);
 		}
 
 		public void SetSeriesName(ref int wSeriesIndex, ref String strSeriesName)
@@ -828,7 +829,7 @@ namespace GVChartControl
 				m_Chart.Legends[0].Enabled = false;
 			}
 
-			if (m_LegendItem.Enabled)
+			if (m_TitleItem.Enabled)
 			{
 				if (m_TitleItem.Checked)
 				{

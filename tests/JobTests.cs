@@ -225,7 +225,7 @@ namespace GVChartControl.Tests
             control.SetTitle(wnd, "Sales");
             control.SetWindowTitle(wnd, "Window");
             Assert.Equal("Sales", form.m_Chart.Titles[0].Text);
-            Assert.True(form.m_TitleItem.Enabled);
+            Assert.True(form.m_TitleItem.Enabled && form.m_Chart.Titles[0].Visible);
             Assert.Equal("Window", form.Text);
             control.SetTitle(wnd, "");
             Assert.False(form.m_TitleItem.Enabled);
