@@ -431,7 +431,7 @@ namespace GVChartControl
 				for (int i = 0; i < m_Chart.Series[0].Points.Count; i++)
 				{
 					m_Chart.Series[0].Points[i].ToolTip =
-						m_NameItem.Text + ": " + m_Chart.Series[0].Points[i].Name +
+						m_NameItem.Text + ": " + m_Chart.Series[0].Points[i].AxisLabel +
 						"\n" + m_CountItem.Text + ": " + m_Chart.Series[0].Points[i].YValues[0] +
 						"\n" + m_PercentageItem.Text + ": #PERCENT{P0}";
 				}

@@ -360,7 +360,7 @@ namespace GVChartControl.Tests
             Assert.Equal("#VAL ( #PERCENT{P0})", chart.Series[0].Label);
             Assert.Single(chart.Series[0].Points);
             Field<ToolStripMenuItem>(form, "m_IgrEmpty").PerformClick();
-            Assert.Equal(new[] { "A", "B" }, chart.Series[0].Points.Select(p => p.Name));
+            Assert.Equal(new[] { "A", "B" }, chart.Series[0].Points.Select(p => p.AxisLabel));
         }
     }
 }

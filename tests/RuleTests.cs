@@ -65,19 +65,19 @@ namespace GVChartControl.Tests
             Watch(control, wnd);
             Show(control, wnd);
             Chart chart = form.m_Chart;
-            Assert.Equal(new[] { "A", "D" }, chart.Series[0].Points.Select(p => p.Name));
+            Assert.Equal(new[] { "A", "D" }, chart.Series[0].Points.Select(p => p.AxisLabel));
 
             Mouse(chart, "OnMouseDown", MouseButtons.Left, PointOf(chart, 1));
             Assert.Equal(new long[] { 1, wnd, 1, 3 }, Event());
 
             Field<ToolStripMenuItem>(form, "m_IgrEmpty").PerformClick();
-            Assert.Equal(new[] { "A", "B", "C", "D" }, chart.Series[0].Points.Select(p => p.Name));
+            Assert.Equal(new[] { "A", "B", "C", "D" }, chart.Series[0].Points.Select(p => p.AxisLabel));
             Assert.Equal("Region: C\nSales: 0\nPercentage: #PERCENT{P0}", chart.Series[0].Points[2].ToolTip);
             Mouse(chart, "OnMouseDown", MouseButtons.Right, PointOf(chart, 3));
             Assert.Equal(new long[] { 1, wnd, 3, 3 }, Event());
 
             Field<ToolStripMenuItem>(form, "m_IgrEmpty").PerformClick();
-            Assert.Equal(new[] { "A", "D" }, chart.Series[0].Points.Select(p => p.Name));
+            Assert.Equal(new[] { "A", "D" }, chart.Series[0].Points.Select(p => p.AxisLabel));
             Mouse(chart, "OnMouseDown", MouseButtons.Right, PointOf(chart, 1));
             Assert.Equal(3, Event()[3]);
         }
@@ -92,7 +92,7 @@ namespace GVChartControl.Tests
             control.SetChartIntData(wnd, "B", 0);
             Assert.Empty(form.m_Chart.Series[0].Points);
             Show(control, wnd);
-            Assert.Equal(new[] { "A", "B" }, form.m_Chart.Series[0].Points.Select(p => p.Name));
+            Assert.Equal(new[] { "A", "B" }, form.m_Chart.Series[0].Points.Select(p => p.AxisLabel));
             Assert.False(Field<ToolStripMenuItem>(form, "m_IgrEmpty").Checked);
         }
 

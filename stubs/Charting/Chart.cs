@@ -185,9 +185,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         private static string XLabel(Series series, int i, ChartArea area)
         {
-            if (series.Points[i].Name != null || area == null)
+            if (series.Points[i].AxisLabel != null || area == null)
             {
-                return series.Points[i].Name ?? "";
+                return series.Points[i].AxisLabel ?? "";
             }
             foreach (CustomLabel label in area.AxisX.CustomLabels)
             {

@@ -164,7 +164,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     public class DataPoint
     {
         /// <summary>The X label given to AddXY or InsertXY; null for a point added by value.</summary>
-        public string Name { get; set; }
+        public string AxisLabel { get; set; }
         public double[] YValues { get; set; }
         public string ToolTip { get; set; } = "";
         public Color Color { get; set; } = Color.Empty;
@@ -179,7 +179,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public void InsertXY(int index, object xValue, params object[] yValue)
         {
-            Insert(index, new DataPoint { Name = Convert.ToString(xValue), YValues = Array.ConvertAll(yValue, Convert.ToDouble) });
+            Insert(index, new DataPoint { AxisLabel = Convert.ToString(xValue), YValues = Array.ConvertAll(yValue, Convert.ToDouble) });
         }
 
         public void Add(params double[] y)
