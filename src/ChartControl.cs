@@ -140,8 +140,9 @@ namespace GVChartControl
                 }
                 else
                 {
-                    // Child style needs a parent; without one the form is never registered and
+                    // Child style needs a parent; without one the form is disposed unregistered and
                     // zero is returned, so the host gets no handle to drive.
+                    chart.Dispose();
                     return IntPtr.Zero;
                 }
             }
