@@ -98,7 +98,7 @@ namespace GVChartControl
             {
                 ChartForm chartForm = g_ChartList[hWnd];
                 chartForm.m_hCallbackEvent = (IntPtr)pCallbackEvent;
-                chartForm.m_nEventWnd = (Int64*)pEventWnd;
+                chartForm.m_pEventWnd = (Int64*)pEventWnd;
                 chartForm.m_pEventIndex = (Int32*)pEventIndex;
                 chartForm.m_pClickIndex = (Int32*)pClickIndex;
             }

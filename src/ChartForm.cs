@@ -448,7 +448,7 @@ namespace GVChartControl
 			// 3 right click.
 			if (m_hCallbackEvent != IntPtr.Zero)
 			{
-				*m_nEventWnd = (long)m_hStartHandle;
+				*m_pEventWnd = (long)m_hStartHandle;
 				*m_pEventIndex = 0;
 				SetEvent(m_hCallbackEvent);
 			}
@@ -520,14 +520,14 @@ namespace GVChartControl
 							&& result.Series.Points[result.PointIndex].YValues.Length > 0
 							&& result.Series.Points[result.PointIndex].YValues[0] > 0)
 						{
-							*m_nEventWnd = (long)m_hStartHandle;
+							*m_pEventWnd = (long)m_hStartHandle;
 							*m_pEventIndex = 1;
 							SetEvent(m_hCallbackEvent);
 						}
 					}
 					else if (e.Button == MouseButtons.Right)
 					{
-						*m_nEventWnd = (long)m_hStartHandle;
+						*m_pEventWnd = (long)m_hStartHandle;
 						*m_pEventIndex = 3;
 						SetEvent(m_hCallbackEvent);
 					}
@@ -539,7 +539,7 @@ namespace GVChartControl
 		{
 			if (m_hCallbackEvent != IntPtr.Zero)
 			{
-				*m_nEventWnd = (long)m_hStartHandle;
+				*m_pEventWnd = (long)m_hStartHandle;
 				*m_pEventIndex = 2;
 				SetEvent(m_hCallbackEvent);
 			}
@@ -1484,7 +1484,7 @@ namespace GVChartControl
 		/// These point into memory the host reads after the event is set. They are dereferenced
 		/// whenever m_hCallbackEvent is nonzero, so they must be valid by then.
 		/// </summary>
-		public unsafe long* m_nEventWnd;
+		public unsafe long* m_pEventWnd;
 		public unsafe int* m_pEventIndex;
 		public unsafe int* m_pClickIndex;
 		public bool m_bSetMaxSize;
