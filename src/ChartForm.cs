@@ -68,7 +68,7 @@ namespace GVChartControl
 
 			if(iSeriesCount>1)
 			{
-				//muti series ,disable label show name and percent
+				//multi series ,disable label show name and percent
 				m_NameItem.Enabled = false;
 				m_PercentageItem.Enabled = false;
 				// With several series the third type entry is dropped, leaving only indexes 0 and
@@ -673,17 +673,17 @@ namespace GVChartControl
 			{
 				case GV_CHART_TYPE.GV_CHART_TYPE_COLUMN:
 					{
-						bool bMuti = false;
+						bool bMulti = false;
 						if (m_Chart.Series.Count > 1)
 						{
-							bMuti = true;
+							bMulti = true;
 						}
 						// Column and line charts show a legend only when there are several series;
 						// pie always shows one.
-						m_LegendItem.Enabled = bMuti;
+						m_LegendItem.Enabled = bMulti;
 						for (int i = 0; i < m_Chart.Legends.Count; i++)
 						{
-							m_Chart.Legends[i].Enabled = bMuti;
+							m_Chart.Legends[i].Enabled = bMulti;
 						}
 						m_NameItem.Enabled = false;
 					}
@@ -692,20 +692,20 @@ namespace GVChartControl
 				case GV_CHART_TYPE.GV_CHART_TYPE_LINE:
 					{
 						m_Chart.Palette = ChartColorPalette.Bright;
-						bool bMuti = false;
+						bool bMulti = false;
 						if (m_Chart.Series.Count > 1)
 						{
-							bMuti = true;
+							bMulti = true;
 						}
 						else
 						{
 							m_Chart.Series[0].Palette = ChartColorPalette.Bright;
 						}	
 
-						m_LegendItem.Enabled = bMuti;
+						m_LegendItem.Enabled = bMulti;
 						for (int i = 0; i < m_Chart.Legends.Count; i++)
 						{
-							m_Chart.Legends[i].Enabled = bMuti;
+							m_Chart.Legends[i].Enabled = bMulti;
 						}
 						m_NameItem.Enabled = false;
 					}
