@@ -22,7 +22,7 @@ namespace GVChartControl
 		{
 		}
 
-		unsafe public ChartForm(ref long iParentWnd, ref int iSeriesCount, ref String strControlString, ref long iDefaultType, bool bShowToolbar, bool bSet3D, ref long dwContentMask)
+		public ChartForm(ref long iParentWnd, ref int iSeriesCount, ref String strControlString, ref long iDefaultType, bool bShowToolbar, bool bSet3D, ref long dwContentMask)
 		{
 			m_DataNameList = new List<string>();
 			m_hSetParent = IntPtr.Zero;

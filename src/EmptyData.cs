@@ -1,6 +1,3 @@
-using System.Resources;
-using GVChartControl.Properties;
-
 namespace GVChartControl
 {
     /// <summary>

@@ -49,11 +49,11 @@ namespace GVChartControl
         /// Pointers travel as 64-bit integers, so a 64-bit host's addresses pass whole.
         /// </summary>
         [DispId(13)]
-        unsafe void SetEventHandle(Int64 iWnd,
-                                   Int64 pCallbackEvent,
-                                   Int64 pEventWnd,
-                                   Int64 pEventIndex,
-                                   Int64 pClickIndex);
+        void SetEventHandle(Int64 iWnd,
+                            Int64 pCallbackEvent,
+                            Int64 pEventWnd,
+                            Int64 pEventIndex,
+                            Int64 pClickIndex);
 
         [DispId(14)]
         void SetSeriesName(Int64 iWnd, Int32 wSeriesIndex, string strSeriesName);
