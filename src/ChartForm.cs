@@ -71,9 +71,9 @@ namespace GVChartControl
 				//multi series ,disable label show name and percent
 				m_NameItem.Enabled = false;
 				m_PercentageItem.Enabled = false;
-				// With several series the third type entry is dropped, leaving only indexes 0 and
-				// 1 valid for the type combo.
-				m_TypeComboBox.Items.RemoveAt(2);
+				// With several series the pie entry is dropped, leaving only indexes 0 and 1 valid
+				// for the type combo.
+				m_TypeComboBox.Items.RemoveAt((int)GV_CHART_TYPE.GV_CHART_TYPE_PIE);
 
 				// The designer series is replaced by iSeriesCount new ones, each drawn as
 				// cylinders.

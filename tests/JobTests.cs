@@ -39,9 +39,9 @@ namespace GVChartControl.Tests
             Form parent = new Form();
             parent.Show();
             _Chart chart = control;
-            IntPtr top = chart.SetParentWnd(0, 1, false, true, true, 0, All);
-            IntPtr owned = chart.SetParentWnd((long)parent.Handle, 2, false, false, false, 1, All);
-            IntPtr child = chart.SetParentWnd((long)parent.Handle, 1, true, true, true, 2, All);
+            IntPtr top = chart.SetParentWnd(0, 1, false, true, true, (long)GV_CHART_TYPE.GV_CHART_TYPE_COLUMN, All);
+            IntPtr owned = chart.SetParentWnd((long)parent.Handle, 2, false, false, false, (long)GV_CHART_TYPE.GV_CHART_TYPE_LINE, All);
+            IntPtr child = chart.SetParentWnd((long)parent.Handle, 1, true, true, true, (long)GV_CHART_TYPE.GV_CHART_TYPE_PIE, All);
 
             Assert.Equal(top, control.g_ChartList[top].Handle);
             Assert.True(control.g_ChartList[top].TopLevel);
@@ -60,7 +60,7 @@ namespace GVChartControl.Tests
             ChartControl control = Init();
             Form parent = new Form();
             parent.Show();
-            long child = (long)control.SetParentWnd((long)parent.Handle, 1, true, true, true, 0, All);
+            long child = (long)control.SetParentWnd((long)parent.Handle, 1, true, true, true, (long)GV_CHART_TYPE.GV_CHART_TYPE_COLUMN, All);
             long top;
             ChartForm form = Open(control, out top);
 
@@ -102,7 +102,7 @@ namespace GVChartControl.Tests
             control.SetChartType(wnd, (int)GV_CHART_TYPE.GV_CHART_TYPE_LINE);
             Assert.Equal(SeriesChartType.Line, form.m_Chart.Series[0].ChartType);
             Assert.Equal("Line", form.m_TypeComboBox.Text);
-            form.m_TypeComboBox.SelectedIndex = 2;
+            form.m_TypeComboBox.SelectedIndex = (int)GV_CHART_TYPE.GV_CHART_TYPE_PIE;
             Assert.Equal(SeriesChartType.Pie, form.m_Chart.Series[0].ChartType);
             Field<ToolStripComboBox>(form, "m_3DComboBox").SelectedIndex = 1;
             Assert.False(form.m_Chart.ChartAreas[0].Area3DStyle.Enable3D);

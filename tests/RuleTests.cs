@@ -147,7 +147,7 @@ namespace GVChartControl.Tests
         public void ChildStyle_WithoutParentReturnsZeroAndIsNotKept()
         {
             ChartControl control = Init();
-            Assert.Equal(IntPtr.Zero, control.SetParentWnd(0, 1, true, true, true, 0, All));
+            Assert.Equal(IntPtr.Zero, control.SetParentWnd(0, 1, true, true, true, (long)GV_CHART_TYPE.GV_CHART_TYPE_COLUMN, All));
             Assert.Empty(control.g_ChartList);
         }
 
