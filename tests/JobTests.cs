@@ -1,5 +1,5 @@
-// One test a job of ../shared/JOBS.md, through _Chart as a host calls it, or through the chart
-// window's own toolbar and menu where the job is theirs.
+// One test for each thing a host or a user does with a chart: through _Chart as a host calls it,
+// or through the chart window's own toolbar and menu.
 using System;
 using System.Drawing;
 using System.IO;
